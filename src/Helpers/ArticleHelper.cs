@@ -1,0 +1,103 @@
+using Lordaren.Facturation.Core;
+using Lordaren.LegacyV5.InterServices.Facturation.DataModels;
+using GallaTor.Domain.Models;
+
+namespace Lordaren.LegacyV5.InterServices.Facturation.Helpers;
+
+internal sealed class ArticleHelper
+{
+    public Montant Brut { get; private set; } = new();
+    public Montant Remise { get; private set; } = new();
+    public Montant Net { get; private set; } = new();
+	public decimal PrixUnitaireBrutHT { get; private set; } = default;
+	public decimal PrixUnitaireRemiseHT { get; private set; } = default;
+	public decimal PrixUnitaireNetHT { get; private set; } = default;
+	public decimal TauxRemise { get; private set; } = default;
+
+	public void Evaluate(Article article)
+	{
+		var mode = GetModeArrondi(article.ParentDtCreation, article.ParentTypePiece);
+		Evaluate(article, mode);
+	}
+
+	internal static ModeArrondiArticle GetModeArrondi(DateOnly dtPiece, TypePieceFacturation typePiece)
+	{
+		// Pieces dated before this day always use exact amounts, whatever their type.
+		if (dtPiece < new DateOnly(2008, 03, 18)) return ModeArrondiArticle.Exact;
+
+		return typePiece switch
+		{
+			TypePieceFacturation.Commande => ModeArrondiArticle.Arrondi,
+			TypePieceFacturation.BonLivraison => ModeArrondiArticle.Arrondi,
+			TypePieceFacturation.Facture => ModeArrondiArticle.Exact,
+			TypePieceFacturation.Avoir => ModeArrondiArticle.Arrondi,
+			TypePieceFacturation.Litige => ModeArrondiArticle.Arrondi,
+			_ => throw new InvalidOperationException($"Le type de pièce '{Enum.GetName(typePiece)}' n'est pas pris en charge par la fonction {nameof(GetModeArrondi)}().")
+		};
+	}
+
+	
+	private void Evaluate(Article art, ModeArrondiArticle modeArrondi)
+	{
+		// Without a tariff, the amounts become zero but the unit prices and TauxRemise keep their
+		// earlier values.
+		if (art.TarifArticle is null)
+		{
+			Brut = new Montant();
+			Remise = new Montant();
+			Net = new Montant();
+			return;
+		}
+
+		var tarifArticle = art.TarifArticle;
+		
+		switch(modeArrondi)
+		{
+			case ModeArrondiArticle.Exact:
+				this.PrixUnitaireBrutHT = tarifArticle.MontantUnitHT;
+				this.Brut = new(this.PrixUnitaireBrutHT * art.NbElements);
+				this.Brut.AppliqueTva(tarifArticle.TauxTva);
+				// A discount applies only to a discountable tariff with a positive rate; otherwise
+				// Remise keeps its previous value, which is zero on a new helper.
+				if (tarifArticle.Remisable && art.TauxRemise > 0m)
+				{
+					this.PrixUnitaireRemiseHT = tarifArticle.MontantUnitHT * art.TauxRemise;
+					this.Remise = new(this.PrixUnitaireRemiseHT * art.NbElements);
+					this.Remise.AppliqueTva(tarifArticle.TauxTva);
+				}
+				// In exact mode nothing is rounded, so Net equals Brut minus Remise to the last
+				// digit.
+				this.PrixUnitaireNetHT = this.PrixUnitaireBrutHT - this.PrixUnitaireRemiseHT;
+				this.Net = this.Brut - this.Remise;
+				break;
+				
+			case ModeArrondiArticle.Arrondi:
+				this.PrixUnitaireBrutHT = tarifArticle.MontantUnitHT;
+				var setHT = decimal.Round(this.PrixUnitaireBrutHT * art.NbElements, 2, MidpointRounding.AwayFromZero);
+				var setTva = decimal.Round(setHT * tarifArticle.TauxTva, 2, MidpointRounding.AwayFromZero);
+				var setTtc = decimal.Round(setHT + setTva, 2, MidpointRounding.AwayFromZero);
+				this.Brut = new(setHT, setTva, setTtc);
+				if (tarifArticle.Remisable && art.TauxRemise > 0m)
+				{
+					// Unit discount is rounded to 3 places before multiplying: 12.345 × 0.1 =
+					// 1.2345 → 1.235, and × 3 items gives 3.705 → 3.71.
+					this.PrixUnitaireRemiseHT = decimal.Round(tarifArticle.MontantUnitHT * art.TauxRemise, 3, MidpointRounding.AwayFromZero);
+					var sreHT = decimal.Round(this.PrixUnitaireRemiseHT * art.NbElements, 2, MidpointRounding.AwayFromZero);
+					var sreTva = decimal.Round(sreHT * tarifArticle.TauxTva, 2, MidpointRounding.AwayFromZero);
+					var sreTtc = decimal.Round(sreHT + sreTva, 2, MidpointRounding.AwayFromZero);
+					this.Remise = new(sreHT, sreTva, sreTtc);
+				}
+				// Net is recomputed from the rounded unit price instead of Brut minus Remise, so
+				// in rounding mode it can differ from that difference by a cent.
+				this.PrixUnitaireNetHT = decimal.Round(this.PrixUnitaireBrutHT * (1 - art.TauxRemise), 3, MidpointRounding.AwayFromZero);
+				var snHT = decimal.Round(this.PrixUnitaireNetHT * art.NbElements, 2, MidpointRounding.AwayFromZero);
+				var snTva = decimal.Round(snHT * tarifArticle.TauxTva, 2, MidpointRounding.AwayFromZero);
+				var snTtc = decimal.Round(snHT + snTva, 2, MidpointRounding.AwayFromZero);
+				this.Net = new(snHT, snTva, snTtc);
+				break;
+				
+			default:
+				throw new InvalidOperationException($"Le mode d'arrondi '{Enum.GetName(modeArrondi)}' n'est pas pris en charge par la fonction {nameof(Evaluate)}().");
+		}
+	}
+}
