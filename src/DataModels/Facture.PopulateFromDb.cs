@@ -20,16 +20,15 @@ public sealed partial class Facture
         DtCreation = DateOnly.FromDateTime(poco.DtCreation);
         UserCreation = poco.UserCreation;
         OrigineCreation = poco.OrigineCreation;
-        // DateOnly.FromDateTime takes a non-nullable DateTime, so a null value fails in binding
-        // here rather than leaving the property null; the same applies to DtAnnulation and
-        // DtRealisationPrestation.
-        DtMiseEnFact = DateOnly.FromDateTime(poco.DtMiseEnFact);
+        // DateOnly.FromDateTime takes a non-nullable DateTime, so a null value is kept as null
+        // rather than handed to it; the same applies to DtAnnulation and DtRealisationPrestation.
+        DtMiseEnFact = poco.DtMiseEnFact is null ? null : DateOnly.FromDateTime(poco.DtMiseEnFact);
         CdDemandeFact = poco.CdDemandeFact;
         // Assigned directly, so the row value must already convert to DateOnly?; DtValeur and
         // DerniereDatePaiement are assigned the same way.
         DtLimitePaiement = poco.DtLimitePaiement;
         Annule = poco.Annule;
-        DtAnnulation = DateOnly.FromDateTime(poco.DtAnnulation);
+        DtAnnulation = poco.DtAnnulation is null ? null : DateOnly.FromDateTime(poco.DtAnnulation);
         MotifAnnulation = poco.MotifAnnulation;
         UserAnnulation = poco.UserAnnulation;
         SectCL = poco.SectCL;
@@ -59,7 +58,7 @@ public sealed partial class Facture
         NbArticles = poco.NbArticles;
         NbPaiements = poco.NbPaiements;
         DerniereDatePaiement = poco.DerniereDatePaiement;
-        DtRealisationPrestation = DateOnly.FromDateTime(poco.DtRealisationPrestation);
+        DtRealisationPrestation = poco.DtRealisationPrestation is null ? null : DateOnly.FromDateTime(poco.DtRealisationPrestation);
         NumDetenteur = poco.NumDetenteur;
         CdBordereauATM = poco.CdBordereauATM;
         CdMuseTitre = poco.CdMuseTitre;

@@ -1,5 +1,4 @@
 using GallaTor.Domain.DataModels;
-using GallaTor.Domain.Mappers;
 using Lordaren.LegacyV5.InterServices.Facturation.StrongIds;
 
 namespace Lordaren.LegacyV5.InterServices.Facturation.DataModels;

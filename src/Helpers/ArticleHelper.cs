@@ -88,8 +88,10 @@ internal sealed class ArticleHelper
 					this.Remise = new(sreHT, sreTva, sreTtc);
 				}
 				// Net is recomputed from the rounded unit price instead of Brut minus Remise, so
-				// in rounding mode it can differ from that difference by a cent.
-				this.PrixUnitaireNetHT = decimal.Round(this.PrixUnitaireBrutHT * (1 - art.TauxRemise), 3, MidpointRounding.AwayFromZero);
+				// in rounding mode it can differ from that difference by a cent; the rate counts
+				// only where the discount above applies.
+				var tauxRemiseNet = (tarifArticle.Remisable && art.TauxRemise > 0m) ? art.TauxRemise : 0m;
+				this.PrixUnitaireNetHT = decimal.Round(this.PrixUnitaireBrutHT * (1 - tauxRemiseNet), 3, MidpointRounding.AwayFromZero);
 				var snHT = decimal.Round(this.PrixUnitaireNetHT * art.NbElements, 2, MidpointRounding.AwayFromZero);
 				var snTva = decimal.Round(snHT * tarifArticle.TauxTva, 2, MidpointRounding.AwayFromZero);
 				var snTtc = decimal.Round(snHT + snTva, 2, MidpointRounding.AwayFromZero);

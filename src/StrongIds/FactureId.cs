@@ -1,5 +1,4 @@
 using GallaTor.Domain.DataModels;
-using GallaTor.Domain.Helpers;
 using GallaTor.Domain.StrongIds;
 
 namespace Lordaren.LegacyV5.InterServices.Facturation.StrongIds;
