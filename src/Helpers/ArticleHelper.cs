@@ -50,6 +50,7 @@ internal sealed class ArticleHelper
 		}
 
 		var tarifArticle = art.TarifArticle;
+		var remiseApplicable = tarifArticle.Remisable && art.TauxRemise > 0m;
 		
 		switch(modeArrondi)
 		{
@@ -59,7 +60,7 @@ internal sealed class ArticleHelper
 				this.Brut.AppliqueTva(tarifArticle.TauxTva);
 				// A discount applies only to a discountable tariff with a positive rate; otherwise
 				// Remise keeps its previous value, which is zero on a new helper.
-				if (tarifArticle.Remisable && art.TauxRemise > 0m)
+				if (remiseApplicable)
 				{
 					this.PrixUnitaireRemiseHT = tarifArticle.MontantUnitHT * art.TauxRemise;
 					this.Remise = new(this.PrixUnitaireRemiseHT * art.NbElements);
@@ -77,7 +78,7 @@ internal sealed class ArticleHelper
 				var setTva = decimal.Round(setHT * tarifArticle.TauxTva, 2, MidpointRounding.AwayFromZero);
 				var setTtc = decimal.Round(setHT + setTva, 2, MidpointRounding.AwayFromZero);
 				this.Brut = new(setHT, setTva, setTtc);
-				if (tarifArticle.Remisable && art.TauxRemise > 0m)
+				if (remiseApplicable)
 				{
 					// Unit discount is rounded to 3 places before multiplying: 12.345 × 0.1 =
 					// 1.2345 → 1.235, and × 3 items gives 3.705 → 3.71.
@@ -90,8 +91,7 @@ internal sealed class ArticleHelper
 				// Net is recomputed from the rounded unit price instead of Brut minus Remise, so
 				// in rounding mode it can differ from that difference by a cent; the rate counts
 				// only where the discount above applies.
-				var tauxRemiseNet = (tarifArticle.Remisable && art.TauxRemise > 0m) ? art.TauxRemise : 0m;
-				this.PrixUnitaireNetHT = decimal.Round(this.PrixUnitaireBrutHT * (1 - tauxRemiseNet), 3, MidpointRounding.AwayFromZero);
+				this.PrixUnitaireNetHT = decimal.Round(this.PrixUnitaireBrutHT * (1 - (remiseApplicable ? art.TauxRemise : 0m)), 3, MidpointRounding.AwayFromZero);
 				var snHT = decimal.Round(this.PrixUnitaireNetHT * art.NbElements, 2, MidpointRounding.AwayFromZero);
 				var snTva = decimal.Round(snHT * tarifArticle.TauxTva, 2, MidpointRounding.AwayFromZero);
 				var snTtc = decimal.Round(snHT + snTva, 2, MidpointRounding.AwayFromZero);
