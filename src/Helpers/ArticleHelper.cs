@@ -74,28 +74,28 @@ internal sealed class ArticleHelper
 				
 			case ModeArrondiArticle.Arrondi:
 				this.PrixUnitaireBrutHT = tarifArticle.MontantUnitHT;
-				var setHT = decimal.Round(this.PrixUnitaireBrutHT * art.NbElements, 2, MidpointRounding.AwayFromZero);
-				var setTva = decimal.Round(setHT * tarifArticle.TauxTva, 2, MidpointRounding.AwayFromZero);
-				var setTtc = decimal.Round(setHT + setTva, 2, MidpointRounding.AwayFromZero);
-				this.Brut = new(setHT, setTva, setTtc);
+				var brutHT = decimal.Round(this.PrixUnitaireBrutHT * art.NbElements, 2, MidpointRounding.AwayFromZero);
+				var brutTva = decimal.Round(brutHT * tarifArticle.TauxTva, 2, MidpointRounding.AwayFromZero);
+				var brutTtc = decimal.Round(brutHT + brutTva, 2, MidpointRounding.AwayFromZero);
+				this.Brut = new(brutHT, brutTva, brutTtc);
 				if (remiseApplicable)
 				{
 					// Unit discount is rounded to 3 places before multiplying: 12.345 × 0.1 =
 					// 1.2345 → 1.235, and × 3 items gives 3.705 → 3.71.
 					this.PrixUnitaireRemiseHT = decimal.Round(tarifArticle.MontantUnitHT * art.TauxRemise, 3, MidpointRounding.AwayFromZero);
-					var sreHT = decimal.Round(this.PrixUnitaireRemiseHT * art.NbElements, 2, MidpointRounding.AwayFromZero);
-					var sreTva = decimal.Round(sreHT * tarifArticle.TauxTva, 2, MidpointRounding.AwayFromZero);
-					var sreTtc = decimal.Round(sreHT + sreTva, 2, MidpointRounding.AwayFromZero);
-					this.Remise = new(sreHT, sreTva, sreTtc);
+					var remiseHT = decimal.Round(this.PrixUnitaireRemiseHT * art.NbElements, 2, MidpointRounding.AwayFromZero);
+					var remiseTva = decimal.Round(remiseHT * tarifArticle.TauxTva, 2, MidpointRounding.AwayFromZero);
+					var remiseTtc = decimal.Round(remiseHT + remiseTva, 2, MidpointRounding.AwayFromZero);
+					this.Remise = new(remiseHT, remiseTva, remiseTtc);
 				}
 				// Net is recomputed from the rounded unit price instead of Brut minus Remise, so
 				// in rounding mode it can differ from that difference by a cent; the rate counts
 				// only where the discount above applies.
 				this.PrixUnitaireNetHT = decimal.Round(this.PrixUnitaireBrutHT * (1 - (remiseApplicable ? art.TauxRemise : 0m)), 3, MidpointRounding.AwayFromZero);
-				var snHT = decimal.Round(this.PrixUnitaireNetHT * art.NbElements, 2, MidpointRounding.AwayFromZero);
-				var snTva = decimal.Round(snHT * tarifArticle.TauxTva, 2, MidpointRounding.AwayFromZero);
-				var snTtc = decimal.Round(snHT + snTva, 2, MidpointRounding.AwayFromZero);
-				this.Net = new(snHT, snTva, snTtc);
+				var netHT = decimal.Round(this.PrixUnitaireNetHT * art.NbElements, 2, MidpointRounding.AwayFromZero);
+				var netTva = decimal.Round(netHT * tarifArticle.TauxTva, 2, MidpointRounding.AwayFromZero);
+				var netTtc = decimal.Round(netHT + netTva, 2, MidpointRounding.AwayFromZero);
+				this.Net = new(netHT, netTva, netTtc);
 				break;
 				
 			default:
